@@ -378,7 +378,7 @@ public class GameManager : MonoBehaviour
 						{
 							this.thePlayer.transform.position = this.existingPlayerPosition[i];
 							this.lanePlayerIsCurrentlyOn = i;
-							AudioSource.PlayClipAtPoint(this.selectedLaneChangeSound, Vector3.zero, 0.2f);
+							AudioSource.PlayClipAtPoint(this.selectedLaneChangeSound, Vector3.zero, this.volumeOfSelectedLaneChangeSound);
 							tapColorTransitions[i] = true;
 							// The first lane tap starts the round and the first pattern, which
 							// begins after a one second delay.
@@ -669,14 +669,14 @@ public class GameManager : MonoBehaviour
 			highScore = score;
 			PlayerPrefs.SetInt("HighScore", score);
 		}
-		// adTimer is counted down once per StartGame. When it reaches 0 it is set back to 3, but
-		// the interstitial below is shown after every round either way.
+		// adTimer is counted down once per StartGame. When it reaches 0 it is set back to 3 and the
+		// interstitial is shown a quarter second later.
 		if (adTimer <= 0)
 		{
 			Debug.Log("ShowAd");
 			adTimer = 3;
+			Invoke("ShowDelayedAd", 0.25f);
 		}
-		Invoke("ShowDelayedAd", 0.25f);
 	}
 
 	public void ResetGame()
