@@ -178,7 +178,7 @@ namespace UnityEngine
 			foreach (Tuple<MonoBehaviour, string, float> invoke in invokes.Where(i => i.Item3 <= Time.time).ToList())
 			{
 				invokes.Remove(invoke);
-				Call(new[] { invoke.Item1 }, invoke.Item2);
+				Call(invoke.Item1, invoke.Item2);
 			}
 			GUI.drawn.Clear();
 			Call(Behaviours(), "OnGUI");
