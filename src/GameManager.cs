@@ -491,7 +491,12 @@ public class GameManager : MonoBehaviour
 		for (int k = 0; k < numberOfInstrumentsThisGame; k++)
 		{
 			int[] instrumentIndexToBeAddedToList = new int[5];
-			instrumentIndexToBeAddedToList = instrumentGroupIndexes[UnityEngine.Random.Range(0, 25)];
+			// The groups share no index, so a group whose first index is in the pool is drawn again.
+			do
+			{
+				instrumentIndexToBeAddedToList = instrumentGroupIndexes[UnityEngine.Random.Range(0, 25)];
+			}
+			while (this.listOfAllAllowedInstrumentSounds.Contains(instrumentIndexToBeAddedToList[0]));
 			for (int l = 0; l < 5; l++)
 			{
 				this.listOfAllAllowedInstrumentSounds.Add(instrumentIndexToBeAddedToList[l]);
@@ -516,8 +521,7 @@ public class GameManager : MonoBehaviour
 			GameObject gameObject = UnityEngine.Object.Instantiate(this.lanePrefab, new Vector3((-this.positionFactor + ((float)i + 0.5f) / (float)this.numberOfLanes * (this.positionFactor * 2f)) / this.aspectRatio, 0f, 0f), base.transform.rotation) as GameObject;
 			int randomInstrumentSoundIndex = UnityEngine.Random.Range(0, listOfAllAllowedInstrumentSounds.Count);
 			this.listOfSelectedInstrumentIndexes.Add(this.listOfAllAllowedInstrumentSounds[randomInstrumentSoundIndex]);
-			// Each picked sound is taken out of the pool, so no two lanes share a sound. If the
-			// pool has repeated values, the first copy is removed.
+			// Each picked sound is taken out of the pool, so no two lanes share a sound.
 			this.listOfAllAllowedInstrumentSounds.Remove(this.listOfAllAllowedInstrumentSounds[randomInstrumentSoundIndex]);
 			int indexOfCurrentInstrument = this.listOfSelectedInstrumentIndexes[i];
 			Color colorOfCurrentLane = new Color(UnityEngine.Random.Range(0.01f,0.19f), UnityEngine.Random.Range(0.01f,0.19f), UnityEngine.Random.Range(0.01f,0.19f), 1f);

@@ -102,6 +102,14 @@ public class GameTests : IDisposable
 		Assert.Equal(this.manager.existingLanes[0].transform.position.x, this.manager.thePlayer.transform.position.x);
 		Assert.Contains("Label: Tap a lane to begin", GUI.drawn);
 		Assert.Equal(7, this.manager.highScore);
+
+		// A group drawn twice would leave a lane's sound in the pool for a lane that slides in later.
+		for (int round = 0; round < 200; round++)
+		{
+			this.manager.ResetGame();
+			List<int> sounds = this.manager.listOfAllAllowedInstrumentSounds.Concat(this.manager.listOfSelectedInstrumentIndexes).ToList();
+			Assert.Equal(sounds.Distinct(), sounds);
+		}
 	}
 
 	[Fact]
