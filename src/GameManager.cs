@@ -490,7 +490,7 @@ public class GameManager : MonoBehaviour
 
 		for (int k = 0; k < numberOfInstrumentsThisGame; k++)
 		{
-			int[] instrumentIndexToBeAddedToList = new int[5];
+			int[] instrumentIndexToBeAddedToList;
 			// The groups share no index, so a group whose first index is in the pool is drawn again.
 			do
 			{
@@ -518,7 +518,7 @@ public class GameManager : MonoBehaviour
 			// Lane i is centred at fraction (i+0.5)/numberOfLanes across the span from
 			// -positionFactor to +positionFactor. With two lanes that gives -2.5 and +2.5, divided
 			// by aspectRatio.
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.lanePrefab, new Vector3((-this.positionFactor + ((float)i + 0.5f) / (float)this.numberOfLanes * (this.positionFactor * 2f)) / this.aspectRatio, 0f, 0f), base.transform.rotation) as GameObject;
+			GameObject lane = UnityEngine.Object.Instantiate(this.lanePrefab, new Vector3((-this.positionFactor + ((float)i + 0.5f) / (float)this.numberOfLanes * (this.positionFactor * 2f)) / this.aspectRatio, 0f, 0f), base.transform.rotation) as GameObject;
 			int randomInstrumentSoundIndex = UnityEngine.Random.Range(0, listOfAllAllowedInstrumentSounds.Count);
 			this.listOfSelectedInstrumentIndexes.Add(this.listOfAllAllowedInstrumentSounds[randomInstrumentSoundIndex]);
 			// Each picked sound is taken out of the pool, so no two lanes share a sound.
@@ -551,7 +551,7 @@ public class GameManager : MonoBehaviour
 				}
 
 			}
-			gameObject.GetComponent<Renderer>().material.SetColor("_Color", colorOfCurrentLane);
+			lane.GetComponent<Renderer>().material.SetColor("_Color", colorOfCurrentLane);
 			this.laneColors.Add(colorOfCurrentLane);
 			this.currentLaneColors.Add(colorOfCurrentLane);
 			this.laneTapedColors.Add(colorOfCurrentLane*new Color(0.2f, 0.2f, 0.2f));
@@ -572,17 +572,16 @@ public class GameManager : MonoBehaviour
 				laneNotePlayedColors[i] += new Color(averageWhiteness, averageWhiteness, averageWhiteness, 0);
 			}
 
-            gameObject.transform.localScale = new Vector3(this.ScaleFactor / this.aspectRatio / numberOfLanes,100f,1f);
+			lane.transform.localScale = new Vector3(this.ScaleFactor / this.aspectRatio / numberOfLanes,100f,1f);
 			tapColorTransitions.Add(false);
 			noteColorTransitions.Add(false);
 			tapTransitionAmounts.Add(0);
 			noteTransitionAmounts.Add(0);
-			existingLanes.Add(gameObject);
+			existingLanes.Add(lane);
 			existingPlayerPosition.Add(new Vector3((-positionFactor + (i + 0.5f) / numberOfLanes * (positionFactor * 2f)) / aspectRatio, -4.5f, -2f));
 		}
 		// The player starts on lane 0, which matches lanePlayerIsCurrentlyOn being reset to 0.
-		GameObject anothergameObject = UnityEngine.Object.Instantiate(this.playerPrefab, new Vector3((-this.positionFactor + 0.5f / this.numberOfLanes * (this.positionFactor * 2f)) / this.aspectRatio, -4.5f, -2f), base.transform.rotation) as GameObject;
-		this.thePlayer = anothergameObject;
+		this.thePlayer = UnityEngine.Object.Instantiate(this.playerPrefab, new Vector3((-this.positionFactor + 0.5f / this.numberOfLanes * (this.positionFactor * 2f)) / this.aspectRatio, -4.5f, -2f), base.transform.rotation) as GameObject;
 		this.thePlayer.GetComponent<PlayerProprieties>().theGameManager = base.gameObject.GetComponent<GameManager>();
 		this.gameState = -1;
 		if (showAds == true)
@@ -599,7 +598,7 @@ public class GameManager : MonoBehaviour
 		newLaneScales = new List<Vector3>();
 		// numberOfLanes has already been increased, so this places the new lane past the right
 		// edge, where it slides in as the lerp runs.
-		GameObject gameObject = UnityEngine.Object.Instantiate(this.lanePrefab, new Vector3((-this.positionFactor + ((float)(this.numberOfLanes - 1f) + 0.5f) / ((float)(this.numberOfLanes - 1f)) * (this.positionFactor * 2f)) / this.aspectRatio, 0f, 0f), base.transform.rotation) as GameObject;
+		GameObject lane = UnityEngine.Object.Instantiate(this.lanePrefab, new Vector3((-this.positionFactor + ((float)(this.numberOfLanes - 1f) + 0.5f) / ((float)(this.numberOfLanes - 1f)) * (this.positionFactor * 2f)) / this.aspectRatio, 0f, 0f), base.transform.rotation) as GameObject;
 		int randomInstrumentSoundIndex = UnityEngine.Random.Range(0, listOfAllAllowedInstrumentSounds.Count);
 		listOfSelectedInstrumentIndexes.Add(listOfAllAllowedInstrumentSounds[randomInstrumentSoundIndex]);
 		this.listOfAllAllowedInstrumentSounds.Remove(this.listOfAllAllowedInstrumentSounds[randomInstrumentSoundIndex]);
@@ -628,7 +627,7 @@ public class GameManager : MonoBehaviour
 			}
 
 		}
-		gameObject.GetComponent<Renderer>().material.SetColor("_Color", colorOfCurrentLane);
+		lane.GetComponent<Renderer>().material.SetColor("_Color", colorOfCurrentLane);
 		this.laneColors.Add(colorOfCurrentLane);
 		this.currentLaneColors.Add(colorOfCurrentLane);
 		this.laneTapedColors.Add(colorOfCurrentLane*new Color(0.2f, 0.2f, 0.2f));
@@ -648,8 +647,8 @@ public class GameManager : MonoBehaviour
 		noteTransitionAmounts.Add(0);
 		// The new lane starts at the width the lanes had before the increase, then the lerp
 		// narrows all lanes together.
-		gameObject.transform.localScale = new Vector3(this.ScaleFactor / this.aspectRatio / ((float)(this.numberOfLanes - 1f)),100f,1f);
-		this.existingLanes.Add(gameObject);
+		lane.transform.localScale = new Vector3(this.ScaleFactor / this.aspectRatio / ((float)(this.numberOfLanes - 1f)),100f,1f);
+		this.existingLanes.Add(lane);
 		// The new lane's player spot already uses the new lane count; the lerp in FixedUpdate
 		// replaces all spots while it runs.
 		this.existingPlayerPosition.Add(new Vector3((-this.positionFactor + (float)(this.numberOfLanes - 1f + 0.5f) / (float)this.numberOfLanes * (this.positionFactor * 2f)) / this.aspectRatio, -4.5f, -2f));

@@ -25,19 +25,19 @@ public class PlayerProprieties : MonoBehaviour
 		// creates a new one.
 		if (this.theGameManager.gameState == 2)
 		{
-			GameObject whatever = UnityEngine.Object.Instantiate(this.deathParticleEffect, new Vector3(transform.position.x, transform.position.y, -3), base.transform.rotation) as GameObject;
+			UnityEngine.Object.Instantiate(this.deathParticleEffect, new Vector3(transform.position.x, transform.position.y, -3), base.transform.rotation);
 			Destroy(base.gameObject);
 		}
 	}
 
 	public void ShootCircle()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(this.circlePrefab, base.transform.position, base.transform.rotation) as GameObject;
-		CircleScript component = gameObject.GetComponent<CircleScript>();
+		GameObject circle = UnityEngine.Object.Instantiate(this.circlePrefab, base.transform.position, base.transform.rotation) as GameObject;
+		CircleScript circleScript = circle.GetComponent<CircleScript>();
 		// Shots and triangles both move at BPM/10, so at 60 BPM their speed is 6.
-		component.speed = this.theGameManager.beatsPerMinute / 10f;
-		component.theGameManager = this.theGameManager;
-		component.laneIndex = this.theGameManager.lanePlayerIsCurrentlyOn;
+		circleScript.speed = this.theGameManager.beatsPerMinute / 10f;
+		circleScript.theGameManager = this.theGameManager;
+		circleScript.laneIndex = this.theGameManager.lanePlayerIsCurrentlyOn;
 		AudioSource.PlayClipAtPoint(theGameManager.selectedBaseBeat, Vector3.zero, theGameManager.volumeOfSelectedBaseBeat);
 	}
 }

@@ -42,10 +42,10 @@ public class TriangleGenerator : MonoBehaviour {
 			// the lookup fails.
 			GameObject badTriangle = UnityEngine.Object.Instantiate(this.badTrianglePrefab, new Vector3(this.theGameManager.existingPlayerPosition[currentSequence[sequenceIndex]].x, 6f, -2f), base.transform.rotation) as GameObject;
 			badTriangle.transform.eulerAngles = new Vector3(0f,0f,180f);
-			BadTriangle component = badTriangle.GetComponent<BadTriangle>();
-			component.theGameManager = this.theGameManager;
-			component.speed = this.theGameManager.beatsPerMinute / 10f;
-			component.laneIndex = currentSequence[sequenceIndex];
+			BadTriangle badTriangleScript = badTriangle.GetComponent<BadTriangle>();
+			badTriangleScript.theGameManager = this.theGameManager;
+			badTriangleScript.speed = this.theGameManager.beatsPerMinute / 10f;
+			badTriangleScript.laneIndex = currentSequence[sequenceIndex];
 			sequenceIndex++;
 			if (sequenceIndex >= currentSequence.Count)
 			{
