@@ -327,7 +327,7 @@ public class GameManager : MonoBehaviour
 
 		// Height over width; lane x positions and widths are divided by this so the lanes fill the
 		// screen width whatever the screen shape.
-		aspectRatio = (float)Screen.height / (float)Screen.width;
+		aspectRatio = (float)Screen.height / Screen.width;
 		positionFactor = 5f;
 		ScaleFactor = 9.5f;
 		highScore = PlayerPrefs.GetInt("HighScore");
@@ -345,14 +345,14 @@ public class GameManager : MonoBehaviour
 	{
 		if (gameState == -1)
 		{
-			GUI.Label(new Rect((float)Screen.width / 2f, (float)Screen.height / 2f + (float)Screen.height * -0.2f, 0f, 0f), "Tap a lane to begin", scoreStyle);
+			GUI.Label(new Rect(Screen.width / 2f, Screen.height / 2f + Screen.height * -0.2f, 0f, 0f), "Tap a lane to begin", scoreStyle);
 		}
 		if (gameState == 2)
 		{
-			GUI.Box(new Rect((float)Screen.width / 2f - ((float)Screen.width * 0.8f) / 2f, (float)Screen.height / 2f - ((float)Screen.height * 0.25f) / 2f, (float)Screen.width * 0.8f, (float)Screen.height * 0.25f), string.Empty);
-			GUI.Label(new Rect((float)Screen.width / 2f, (float)Screen.height / 2f + (float)Screen.height * -0.1f, 0f, 0f), "Score : " + score, scoreStyle);
-			GUI.Label(new Rect((float)Screen.width / 2f, (float)Screen.height / 2f + (float)Screen.height * -0.02f, 0f, 0f), "HighScore : " + highScore, scoreStyle);
-			if (GUI.Button(new Rect((float)Screen.width / 2f - ((float)Screen.width / 20f) * aspectRatio, (float)Screen.height / 2f + (float)Screen.height * 0.015f, ((float)Screen.width / 10f) * aspectRatio, (float)Screen.height / 10f), string.Empty, playButtonStyle))
+			GUI.Box(new Rect(Screen.width / 2f - (Screen.width * 0.8f) / 2f, Screen.height / 2f - (Screen.height * 0.25f) / 2f, Screen.width * 0.8f, Screen.height * 0.25f), string.Empty);
+			GUI.Label(new Rect(Screen.width / 2f, Screen.height / 2f + Screen.height * -0.1f, 0f, 0f), "Score : " + score, scoreStyle);
+			GUI.Label(new Rect(Screen.width / 2f, Screen.height / 2f + Screen.height * -0.02f, 0f, 0f), "HighScore : " + highScore, scoreStyle);
+			if (GUI.Button(new Rect(Screen.width / 2f - (Screen.width / 20f) * aspectRatio, Screen.height / 2f + Screen.height * 0.015f, (Screen.width / 10f) * aspectRatio, Screen.height / 10f), string.Empty, playButtonStyle))
 			{
 				this.ResetGame();
 			}
@@ -518,7 +518,7 @@ public class GameManager : MonoBehaviour
 			// Lane i is centred at fraction (i+0.5)/numberOfLanes across the span from
 			// -positionFactor to +positionFactor. With two lanes that gives -2.5 and +2.5, divided
 			// by aspectRatio.
-			GameObject lane = UnityEngine.Object.Instantiate(this.lanePrefab, new Vector3((-this.positionFactor + ((float)i + 0.5f) / (float)this.numberOfLanes * (this.positionFactor * 2f)) / this.aspectRatio, 0f, 0f), base.transform.rotation) as GameObject;
+			GameObject lane = UnityEngine.Object.Instantiate(this.lanePrefab, new Vector3((-this.positionFactor + (i + 0.5f) / this.numberOfLanes * (this.positionFactor * 2f)) / this.aspectRatio, 0f, 0f), base.transform.rotation) as GameObject;
 			int randomInstrumentSoundIndex = UnityEngine.Random.Range(0, listOfAllAllowedInstrumentSounds.Count);
 			this.listOfSelectedInstrumentIndexes.Add(this.listOfAllAllowedInstrumentSounds[randomInstrumentSoundIndex]);
 			// Each picked sound is taken out of the pool, so no two lanes share a sound.
@@ -598,7 +598,7 @@ public class GameManager : MonoBehaviour
 		newLaneScales = new List<Vector3>();
 		// numberOfLanes has already been increased, so this places the new lane past the right
 		// edge, where it slides in as the lerp runs.
-		GameObject lane = UnityEngine.Object.Instantiate(this.lanePrefab, new Vector3((-this.positionFactor + ((float)(this.numberOfLanes - 1f) + 0.5f) / ((float)(this.numberOfLanes - 1f)) * (this.positionFactor * 2f)) / this.aspectRatio, 0f, 0f), base.transform.rotation) as GameObject;
+		GameObject lane = UnityEngine.Object.Instantiate(this.lanePrefab, new Vector3((-this.positionFactor + (this.numberOfLanes - 1f + 0.5f) / (this.numberOfLanes - 1f) * (this.positionFactor * 2f)) / this.aspectRatio, 0f, 0f), base.transform.rotation) as GameObject;
 		int randomInstrumentSoundIndex = UnityEngine.Random.Range(0, listOfAllAllowedInstrumentSounds.Count);
 		listOfSelectedInstrumentIndexes.Add(listOfAllAllowedInstrumentSounds[randomInstrumentSoundIndex]);
 		this.listOfAllAllowedInstrumentSounds.Remove(this.listOfAllAllowedInstrumentSounds[randomInstrumentSoundIndex]);
@@ -647,17 +647,17 @@ public class GameManager : MonoBehaviour
 		noteTransitionAmounts.Add(0);
 		// The new lane starts at the width the lanes had before the increase, then the lerp
 		// narrows all lanes together.
-		lane.transform.localScale = new Vector3(this.ScaleFactor / this.aspectRatio / ((float)(this.numberOfLanes - 1f)),100f,1f);
+		lane.transform.localScale = new Vector3(this.ScaleFactor / this.aspectRatio / (this.numberOfLanes - 1f),100f,1f);
 		this.existingLanes.Add(lane);
 		// The new lane's player spot already uses the new lane count; the lerp in FixedUpdate
 		// replaces all spots while it runs.
-		this.existingPlayerPosition.Add(new Vector3((-this.positionFactor + (float)(this.numberOfLanes - 1f + 0.5f) / (float)this.numberOfLanes * (this.positionFactor * 2f)) / this.aspectRatio, -4.5f, -2f));
+		this.existingPlayerPosition.Add(new Vector3((-this.positionFactor + (this.numberOfLanes - 1f + 0.5f) / this.numberOfLanes * (this.positionFactor * 2f)) / this.aspectRatio, -4.5f, -2f));
 		for (int i = 0; i < this.numberOfLanes; i++)
 		{
 			this.oldLanePositions.Add(this.existingLanes[i].transform.position);
 			this.oldLaneScales.Add(this.existingLanes[i].transform.localScale);
 
-			this.newLanePositions.Add(new Vector3((-this.positionFactor + ((float)i + 0.5f) / (float)this.numberOfLanes * (this.positionFactor * 2f)) / this.aspectRatio, 0f, 0f));
+			this.newLanePositions.Add(new Vector3((-this.positionFactor + (i + 0.5f) / this.numberOfLanes * (this.positionFactor * 2f)) / this.aspectRatio, 0f, 0f));
 			this.newLaneScales.Add(new Vector3(this.ScaleFactor / this.aspectRatio / numberOfLanes,100f,1f));
 		}
 		this.increasingLanes = true;

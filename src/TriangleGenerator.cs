@@ -91,7 +91,7 @@ public class TriangleGenerator : MonoBehaviour {
 			{
 				// Subtracting 49, the code of '1', turns the digit '1' into lane 0, '2' into lane
 				// 1 and so on.
-				currentSequence.Add((int)(randomSequence[i]-49));
+				currentSequence.Add(randomSequence[i]-49);
 			}
 		}
 	}
