@@ -368,10 +368,9 @@ public class GameManager : MonoBehaviour
 			{
 				if (gameState != 2)
 				{
-                    // Only the first touch is handled, but the hit test uses Input.mousePosition,
-                    // which Unity fills from that touch on mobile.
-                    Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-                    RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
+					// Only the first touch is handled, but the hit test uses Input.mousePosition,
+					// which Unity fills from that touch on mobile.
+					RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
 					for (int i = 0; i < this.existingLanes.Count; i++)
 					{
 						if (hit && hit.collider.gameObject == this.existingLanes[i])

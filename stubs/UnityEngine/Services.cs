@@ -67,11 +67,6 @@ namespace UnityEngine
 		{
 			return new Vector3((position.x * Screen.height / Screen.width / this.orthographicSize + 1f) / 2f * Screen.width, (position.y / this.orthographicSize + 1f) / 2f * Screen.height, position.z);
 		}
-
-		public Ray ScreenPointToRay(Vector3 position)
-		{
-			return new Ray(this.ScreenToWorldPoint(position), new Vector3(0f, 0f, 1f));
-		}
 	}
 
 	public class Collider2D : Component

@@ -134,19 +134,6 @@ namespace UnityEngine
 		}
 	}
 
-	public struct Ray
-	{
-		public Vector3 origin;
-
-		public Vector3 direction;
-
-		public Ray(Vector3 origin, Vector3 direction)
-		{
-			this.origin = origin;
-			this.direction = direction;
-		}
-	}
-
 	public static class Random
 	{
 		private static readonly System.Random random = new System.Random();
