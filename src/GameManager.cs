@@ -493,10 +493,10 @@ public class GameManager : MonoBehaviour
 			// The groups share no index, so a group whose first index is in the pool is drawn again.
 			do
 			{
-				instrumentIndexToBeAddedToList = instrumentGroupIndexes[UnityEngine.Random.Range(0, 25)];
+				instrumentIndexToBeAddedToList = instrumentGroupIndexes[UnityEngine.Random.Range(0, instrumentGroupIndexes.Length)];
 			}
 			while (this.listOfAllAllowedInstrumentSounds.Contains(instrumentIndexToBeAddedToList[0]));
-			for (int l = 0; l < 5; l++)
+			for (int l = 0; l < instrumentIndexToBeAddedToList.Length; l++)
 			{
 				this.listOfAllAllowedInstrumentSounds.Add(instrumentIndexToBeAddedToList[l]);
 			}
